@@ -1,0 +1,9 @@
+#!/bin/bash
+# Builds the site and serves it on http://127.0.0.1:8080 until stopped (Ctrl+C).
+set -e
+cd "$(dirname "$0")"
+dotnet build src
+trap 'kill $(jobs -p) 2>/dev/null' EXIT
+fastcgi-mono-server4 /applications=/:src /socket=tcp:127.0.0.1:9000 &
+nginx -p "$PWD/" -c nginx.conf &
+wait
