@@ -25,12 +25,12 @@ namespace MelsaZa
         public FuncionesComunes()
         {
             Principal = false;
-            smtp = new SmtpClient("mail.empresa.example", 587);
+            smtp = new SmtpClient();
             smtp.UseDefaultCredentials = false;
             smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
             smtp.Credentials = new System.Net.NetworkCredential(MailEnviaInv, "SMTP_PASSWORD_INVENTARIO");
 
-            smtpEncuesta = new SmtpClient("mail.empresa.example", 587);
+            smtpEncuesta = new SmtpClient();
             smtpEncuesta.UseDefaultCredentials = false;
             smtpEncuesta.DeliveryMethod = SmtpDeliveryMethod.Network;
             smtpEncuesta.Credentials = new System.Net.NetworkCredential(MailEnviaEncuesta, "SMTP_PASSWORD_ENCUESTA");
