@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace MelsaZa.Tests
@@ -60,6 +62,19 @@ namespace MelsaZa.Tests
             Assert.Contains("<span id=\"L1\">Thank you for helping us improve</span>", ingles);
             Assert.Contains("<link href=\"/Content/Site.css\" rel=\"stylesheet\"/>", ingles);
             Assert.Contains("<span id=\"L1\">Gracias por ayudarnos a mejorar</span>", servidor.Obtiene("/Gracias.aspx"));
+        }
+
+        [Fact]
+        public void EncuestaEnviadaLlevaAGracias()
+        {
+            string ruta = "/Encuesta.aspx?ee=x&lan=en";
+            var campos = Regex.Matches(servidor.Obtiene(ruta), "type=\"hidden\" name=\"(\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"").Cast<Match>()
+                .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+            campos["Comentarios"] = "Muy bien";
+            campos["Enviar"] = "Enviar";
+            HttpResponseMessage respuesta = servidor.Web.PostAsync(ruta, new FormUrlEncodedContent(campos)).Result;
+            Assert.Equal("/Gracias.aspx?lan=en", respuesta.RequestMessage.RequestUri.PathAndQuery);
+            Assert.Contains("Thank you for helping us improve", respuesta.Content.ReadAsStringAsync().Result);
         }
     }
 }
