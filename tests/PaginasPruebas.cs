@@ -30,7 +30,7 @@ namespace MelsaZa.Tests
                 {
                     return Web.GetStringAsync(ruta).Result;
                 }
-                catch (AggregateException) when (i < 30)
+                catch (AggregateException) when (i < 60)
                 {
                     System.Threading.Thread.Sleep(500);
                 }
