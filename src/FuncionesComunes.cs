@@ -63,10 +63,10 @@ namespace MelsaZa
                 break;
             }
 
-            // Cantidad and Minimo stay empty when the query returns no row, so int.Parse throws
-            // for an unknown product; a null SUM or MAX also reaches here as an empty string.
-            int iCantidad = int.Parse(Cantidad);
-            int iMinimo = int.Parse(Minimo);
+            // An unknown product, or a null SUM or MAX, leaves Cantidad or Minimo empty: no mail.
+            int iCantidad;
+            int iMinimo;
+            if (!int.TryParse(Cantidad, out iCantidad) || !int.TryParse(Minimo, out iMinimo)) { return; }
             // Mail goes out only when stock is at or below the minimum; for example, 5 units with
             // a minimum of 5 sends the warning, 6 does not.
             if (iCantidad > iMinimo) { return; }
@@ -120,9 +120,8 @@ namespace MelsaZa
             "cli.EncuestaEnviada AS EE WITH (NOLOCK) ON Cont.Contacto = EE.Contacto " +
             "WHERE        (EE.ID = " + idEncuesta + ")";
             AccessConeccion acceso2 = new AccessConeccion();
-            // If no contact matches the survey, ExecutaEscalar may return null, and ToString would
-            // then throw before any mail is built.
-            string nombre = acceso2.ExecutaEscalar(sql2).ToString();
+            // No matching contact leaves the name empty.
+            string nombre = Convert.ToString(acceso2.ExecutaEscalar(sql2));
 
             string strSubject = "Encuesta Contestada";
             // Name and comments are HTML-encoded because the body is sent as HTML.
@@ -164,7 +163,7 @@ namespace MelsaZa
 "la atención que le ofrecemos."+
 "<br><br>"+
 "Sin más por el momento quedo a sus órdenes.<br><br>" +
-"<br> <a href=\"" + url + "\">" +  url.Replace("encuestas.empresa.example", "http://www.empresa.example")+
+"<br> <a href=\"http://" + url + "\">" +  url.Replace("encuestas.empresa.example", "http://www.empresa.example")+
 "</a> ";
             }
 else {
@@ -187,7 +186,7 @@ else {
 "I´m at your orders for any questions or any assistance you may need. "+
                         
                         "<br><br>" +
-" <a href=\"" + url + "\">" +  url.Replace("encuestas.empresa.example", "http://www.empresa.example")+
+" <a href=\"http://" + url + "\">" +  url.Replace("encuestas.empresa.example", "http://www.empresa.example")+
 "</a> <br><br>"+
 "<b>Dear Customer:</b><br> ";
 }

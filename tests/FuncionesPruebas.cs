@@ -66,6 +66,7 @@ namespace MelsaZa.Tests
             Inserta(sql, 1, 2, 5);
             Inserta(sql, 2, 6, 5);
             funciones.EnviaCorreoInventario(2);
+            funciones.EnviaCorreoInventario(3);
             Assert.Empty(correo.Recibidos());
             funciones.EnviaCorreoInventario(1);
             MimeMessage mail = Assert.Single(correo.Recibidos());
@@ -80,10 +81,12 @@ namespace MelsaZa.Tests
             MimeMessage mail = Assert.Single(correo.Recibidos());
             Assert.Equal("cliente@example.com", mail.To.ToString());
             Assert.Equal("Encuesta Satisfacción al Cliente (Servicios)   Empresa Ejemplo", mail.Subject);
-            Assert.Matches("href=\"encuestas.empresa.example/Encuesta.aspx\\?ee=7&lan=esp&key=[A-Z]{15}\"", mail.HtmlBody);
+            Assert.Matches("href=\"http://encuestas.empresa.example/Encuesta.aspx\\?ee=7&lan=esp&key=[A-Z]{15}\"", mail.HtmlBody);
             correo.Servidor.ClearReceivedEmail();
             funciones.EnviaEncuesta("7", "en", "cliente@example.com");
-            Assert.Equal("Client Satisfaction Survey (Service) Empresa Ejemplo", Assert.Single(correo.Recibidos()).Subject);
+            mail = Assert.Single(correo.Recibidos());
+            Assert.Equal("Client Satisfaction Survey (Service) Empresa Ejemplo", mail.Subject);
+            Assert.Contains("href=\"http://encuestas.empresa.example/Encuesta.aspx?ee=7&lan=en&key=", mail.HtmlBody);
         }
 
         [Fact]
@@ -98,6 +101,9 @@ namespace MelsaZa.Tests
             Assert.Equal("customercare@empresa.example, soporte@proveedor.example", mail.To.ToString());
             Assert.Contains("<b>Ana &lt;Ruiz&gt;</b>", mail.HtmlBody);
             Assert.Contains("<b>Muy &lt;bien&gt;</b>", mail.HtmlBody);
+            correo.Servidor.ClearReceivedEmail();
+            funciones.EncuestaRespondida("6", "Bien");
+            Assert.Contains("<b>Bien</b>", Assert.Single(correo.Recibidos()).HtmlBody);
         }
 
         [Fact]
