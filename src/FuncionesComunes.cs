@@ -51,10 +51,10 @@ namespace MelsaZa
             
             AccessConeccion acceso = new AccessConeccion();
 
-            DataTable dt1 = acceso.ObtieneTabla(sql);
+            DataTable dt = acceso.ObtieneTabla(sql);
             // Grouping by product and description can give several rows; only the first is
             // reported, and the loop stops after it.
-            foreach (DataRow row in dt1.Rows)
+            foreach (DataRow row in dt.Rows)
             {
                 Producto = row["Producto"].ToString();
                 Descripcion = row["Descripcion"].ToString();
@@ -115,13 +115,13 @@ namespace MelsaZa
             long idEncuesta;
             // A non-numeric survey id ends the call quietly, with no mail sent.
             if (!long.TryParse(ee, out idEncuesta)) { return; }
-            string sql2 = "SELECT        Cont.Nombre " +
+            string sql = "SELECT        Cont.Nombre " +
             "FROM dbo.Contactos AS Cont WITH (nolock) INNER JOIN " +
             "cli.EncuestaEnviada AS EE WITH (NOLOCK) ON Cont.Contacto = EE.Contacto " +
             "WHERE        (EE.ID = " + idEncuesta + ")";
-            AccessConeccion acceso2 = new AccessConeccion();
+            AccessConeccion acceso = new AccessConeccion();
             // No matching contact leaves the name empty.
-            string nombre = Convert.ToString(acceso2.ExecutaEscalar(sql2));
+            string nombre = Convert.ToString(acceso.ExecutaEscalar(sql));
 
             string strSubject = "Encuesta Contestada";
             // Name and comments are HTML-encoded because the body is sent as HTML.
