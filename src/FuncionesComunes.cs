@@ -96,14 +96,12 @@ namespace MelsaZa
             using (RandomNumberGenerator random = RandomNumberGenerator.Create())
             {
                 byte[] buffer = new byte[1];
-                char ch;
                 for (int i = 0; i < size; i++)
                 {
                     random.GetBytes(buffer);
                     // Each random byte maps to one capital letter A to Z by taking it modulo 26;
                     // for example, byte 200 gives 200 % 26 = 18, so 65 + 18 = 83, which is 'S'.
-                    ch = Convert.ToChar(65 + buffer[0] % 26);
-                    builder.Append(ch);
+                    builder.Append(Convert.ToChar(65 + buffer[0] % 26));
                 }
             }
 

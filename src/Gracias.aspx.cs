@@ -7,10 +7,8 @@ namespace MelsaZa
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string lan = "";
+            string lan = Request["lan"];
             string tipo = "_";
-
-            lan = Request["lan"];
 
             if (lan == "en") { L1.Text = "Thank you for helping us improve"; }
             
